@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Telerik.Web.UI;
+using Telerik.WebControls;
 using ValdaRex.Web.UI.Office2007;
 using System.Collections.Generic;
 

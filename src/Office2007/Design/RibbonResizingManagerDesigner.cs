@@ -1,6 +1,6 @@
 using System.Web.UI.Design;
 using System.Web.UI;
-using Telerik.Web.UI;
+using Telerik.WebControls;
 using System.ComponentModel.Design;
 using System.ComponentModel;
 
