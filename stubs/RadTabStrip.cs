@@ -1,8 +1,7 @@
-// Stand-in for the Telerik RadTabStrip, which can't be had here: a row of tabs that selects a tab
-// and the page view of the same index in its multipage when a tab is clicked (by a postback).
+// Stand-in for the Telerik RadTabStrip, which can't be had here: a row of tabs, one of them
+// selected, bound to a RadMultiPage.
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -12,7 +11,7 @@ namespace Telerik.WebControls
 	/// A row of tabs bound to a RadMultiPage by its MultiPageID.
 	/// </summary>
 	[ParseChildren(true)]
-	public class RadTabStrip : WebControl, IPostBackEventHandler
+	public class RadTabStrip : WebControl
 	{
 		#region fields
 		private TabCollection _tabs = new TabCollection();
@@ -87,30 +86,13 @@ namespace Telerik.WebControls
 		{
 			foreach (Tab tab in this.Tabs)
 			{
-				string argument = tab.Index.ToString(CultureInfo.InvariantCulture);
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, tab.Index == this.SelectedIndex ? "tab tabSelected" : "tab");
-				writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.ClientScript.GetPostBackClientHyperlink(this, argument));
-				writer.RenderBeginTag(HtmlTextWriterTag.A);
+				writer.RenderBeginTag(HtmlTextWriterTag.Span);
 				writer.WriteEncodedText(tab.Text);
 				writer.RenderEndTag();
 			}
 		}
 		#endregion render
-
-		#region IPostBackEventHandler Members
-		/// <summary>
-		/// Selects the clicked tab, whose index is the argument, and its page view.
-		/// </summary>
-		public void RaisePostBackEvent(string eventArgument)
-		{
-			this.SelectedIndex = int.Parse(eventArgument, CultureInfo.InvariantCulture);
-
-			if (this.MultiPage != null)
-			{
-				this.MultiPage.SelectedIndex = this.SelectedIndex;
-			}
-		}
-		#endregion
 	}
 
 	/// <summary>
