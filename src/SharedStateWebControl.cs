@@ -146,6 +146,8 @@ namespace ValdaRex.Web.UI
             SizeF sizeF = graphics.MeasureString(text, coarserFont);
 
             graphics.Dispose();
+            measurementBitmap.Dispose();
+            coarserFont.Dispose();
 
             // ToSize rounds each dimension to the nearest integer, so 12.4 gives 12 and 12.6 gives
             // 13.

@@ -303,7 +303,8 @@ namespace ValdaRex.Web.UI.Office2007
 				if(!string.IsNullOrEmpty(this.OnClientCustomizeClick))
 				{
 					script = this.OnClientCustomizeClick;
-
+					// The postback reference follows, so the script must end its statement.
+					if(!script.TrimEnd().EndsWith(";")) script += ";";
 				}
 
 				// The client script runs first and the postback reference is appended after it.
@@ -453,9 +454,11 @@ namespace ValdaRex.Web.UI.Office2007
 				RadTabStrip ribbonTabStrip = finder.FindRibbonTabStrip();
 				if(ribbonTabStrip != null)
 				{
-					// This assumes the found tab strip has a MultiPage, because it is dereferenced
-					// without a null check.
-					this.SharedState["RibbonMultiPageViewID"].Value = ribbonTabStrip.MultiPage.ClientID;
+					// A tab strip without a MultiPage leaves the stored multipage ID as it was.
+					if(ribbonTabStrip.MultiPage != null)
+					{
+						this.SharedState["RibbonMultiPageViewID"].Value = ribbonTabStrip.MultiPage.ClientID;
+					}
 
 					// The selected tab is remembered so that un-minimizing can restore it. When
 					// nothing is selected (-1), the previously stored index is kept.
@@ -853,12 +856,13 @@ namespace ValdaRex.Web.UI.Office2007
 			if(!string.IsNullOrEmpty(this.OnClientClick))
 			{
 				script = this.OnClientClick;
-
+				// The postback reference follows, so the script must end its statement.
+				if(!script.TrimEnd().EndsWith(";")) script += ";";
 			}
 
 			// The click script runs only while the client object reports itself enabled. With
 			// OnClientClick "a()" and AutoPostBack on, the result is "if (<member>.getEnabled())
-			// {a()<postback>}".
+			// {a();<postback>}".
 			if(!string.IsNullOrEmpty(script) || !string.IsNullOrEmpty(postBackResults))
 			{
 				// Figure out the client script
@@ -1027,6 +1031,7 @@ namespace ValdaRex.Web.UI.Office2007
 				
 			// Autosize
 			this.AutoSizeWidth(font, 4, 45, allowWrap);
+			font.Dispose();
 		}
 
 		public virtual void AutoSizeWidth(Font font, int padding, int minWidth, bool allowWrap)

@@ -136,20 +136,33 @@ namespace ValdaRex.Web.UI.Office2007
                 var ribbonTabStrip = finder.FindRibbonTabStrip(); 
 
                 // The finder returns server ids, which are turned into client ids for use by
-                // client script.
-                string clientId = GetClientID(Page, appBar.ID);
-                this.SharedState["ApplicationBarID"].Value = clientId;
+                // client script. A control that is not found leaves its stored id as it was.
+                string clientId = String.Empty;
+                if (appBar != null)
+                {
+                    clientId = GetClientID(Page, appBar.ID);
+                    this.SharedState["ApplicationBarID"].Value = clientId;
+                }
 
-                clientId = GetClientID(Page, appMenu.ID);
-                this.SharedState["ApplicationMenuID"].Value = clientId;
+                if (appMenu != null)
+                {
+                    clientId = GetClientID(Page, appMenu.ID);
+                    this.SharedState["ApplicationMenuID"].Value = clientId;
+                }
 
-                clientId = GetClientID(Page, ribbonTabStrip.ID);
-                this.SharedState["RibbonTabStripID"].Value = clientId;
+                if (ribbonTabStrip != null)
+                {
+                    clientId = GetClientID(Page, ribbonTabStrip.ID);
+                    this.SharedState["RibbonTabStripID"].Value = clientId;
+                }
 
-                RadMultiPage ribbonMultiPageView = ribbonTabStrip.MultiPage; 
+                RadMultiPage ribbonMultiPageView = ribbonTabStrip != null ? ribbonTabStrip.MultiPage : null; 
                 // The multipage supplies its own ClientID, so no lookup through the page is
                 // needed.
-                this.SharedState["RibbonMultiPageViewID"].Value = ribbonMultiPageView.ClientID; 
+                if (ribbonMultiPageView != null)
+                {
+                    this.SharedState["RibbonMultiPageViewID"].Value = ribbonMultiPageView.ClientID; 
+                }
 
                 // add client-side JSON code that identifies material required to resize the Ribbon 
                 // when a screen resize occurs

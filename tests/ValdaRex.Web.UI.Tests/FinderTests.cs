@@ -80,6 +80,12 @@ namespace ValdaRex.Web.UI.Tests
             Assert.Throws<ArgumentNullException>(() => new RibbonControlFinder(null));
         }
 
+        private static Dictionary<string, object> State(string html, string id)
+        {
+            string field = Regex.Match(html, "id=\"" + id + "_SharedState\"[^>]* value=\"([^\"]*)\"").Groups[1].Value;
+            return new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(HttpUtility.HtmlDecode(field));
+        }
+
         [Fact]
         public void ResizingManagerListsTheGroupsOfEachViewInCollapseOrder()
         {
@@ -93,14 +99,42 @@ namespace ValdaRex.Web.UI.Tests
                 page.Controls.Add(new RibbonResizingManager { ID = "Manager" });
             });
 
-            string field = Regex.Match(html, "id=\"Manager_SharedState\"[^>]* value=\"([^\"]*)\"").Groups[1].Value;
-            Dictionary<string, object> state = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(HttpUtility.HtmlDecode(field));
-
+            Dictionary<string, object> state = State(html, "Manager");
             Assert.Equal("[3,\"_g3\",100,40,252,\"_g2\",80,30,192,\"_g1\",60,20,142,0]", state["ControlSet"]);
             Assert.Equal("Bar", state["ApplicationBarID"]);
             Assert.Equal("AppMenu", state["ApplicationMenuID"]);
             Assert.Equal("Tabs", state["RibbonTabStripID"]);
             Assert.Equal("Pages", state["RibbonMultiPageViewID"]);
+        }
+
+        [Fact]
+        public void BarAndResizingManagerSaveWithoutTheControlsTheyName()
+        {
+            // No application bar at all.
+            Dictionary<string, object> state = State(TestPage.Render(page => page.Controls.Add(new RibbonResizingManager { ID = "Manager" })), "Manager");
+            Assert.Equal(string.Empty, state["ApplicationBarID"]);
+            Assert.Equal("[]", state["ControlSet"]);
+
+            // A bar that names no menu and no tab strip.
+            state = State(TestPage.Render(page =>
+            {
+                page.Controls.Add(new ApplicationBar { ID = "Bar" });
+                page.Controls.Add(new RibbonResizingManager { ID = "Manager" });
+            }), "Manager");
+            Assert.Equal("Bar", state["ApplicationBarID"]);
+            Assert.Equal(string.Empty, state["ApplicationMenuID"]);
+            Assert.Equal(string.Empty, state["RibbonTabStripID"]);
+
+            // A tab strip with no multipage.
+            string html = TestPage.Render(page =>
+            {
+                page.Controls.Add(new ApplicationBar { ID = "Bar", RibbonTabStripID = "Tabs" });
+                page.Controls.Add(new RadTabStrip { ID = "Tabs" });
+                page.Controls.Add(new RibbonResizingManager { ID = "Manager" });
+            });
+            Assert.Equal("Tabs", State(html, "Manager")["RibbonTabStripID"]);
+            Assert.Equal(string.Empty, State(html, "Manager")["RibbonMultiPageViewID"]);
+            Assert.Equal(string.Empty, State(html, "Bar")["RibbonMultiPageViewID"]);
         }
     }
 }

@@ -136,6 +136,19 @@ namespace ValdaRex.Web.UI.Tests
         }
 
         [Fact]
+        public void ClientScriptWithoutASemicolonStillEndsBeforeThePostBack()
+        {
+            string html = TestPage.Render(page =>
+            {
+                page.Controls.Add(new ApplicationBar { ID = "Bar", CustomizeMenuID = "Menu", AutoPostBack = true, OnClientCustomizeClick = "a()" });
+                page.Controls.Add(new LargeRibbonButton { ID = "Paste", AutoPostBack = true, OnClientClick = "b()" });
+            });
+
+            Assert.Matches("onclick=\"a\\(\\);\\w+\\(&quot;Bar&quot;", html);
+            Assert.Matches("onclick=\"if \\(_paste.getEnabled\\(\\)\\) \\{b\\(\\);\\w+\\(&quot;Paste&quot;", html);
+        }
+
+        [Fact]
         public void RibbonControlsNeedAnIDAndTheirClientMember()
         {
             Assert.Throws<NotSupportedException>(() => new RibbonSeparator { GenerateClientMember = false });
