@@ -136,18 +136,18 @@ namespace ValdaRex.Web.UI
             // into the measuring font.
             float fontSize = Convert.ToSingle(font.Size + 0f);
 
-            Font coarserFont = new Font(font.Name, fontSize);
+            Font measuringFont = new Font(font.Name, fontSize);
 
             // The 8 by 8 bitmap only supplies a Graphics context; its size does not limit the
             // measurement.
             Bitmap measurementBitmap = new Bitmap(8, 8);
             Graphics graphics = Graphics.FromImage(measurementBitmap);
 
-            SizeF sizeF = graphics.MeasureString(text, coarserFont);
+            SizeF sizeF = graphics.MeasureString(text, measuringFont);
 
             graphics.Dispose();
             measurementBitmap.Dispose();
-            coarserFont.Dispose();
+            measuringFont.Dispose();
 
             // ToSize rounds each dimension to the nearest integer, so 12.4 gives 12 and 12.6 gives
             // 13.

@@ -276,7 +276,7 @@ namespace ValdaRex.Web.UI.Office2007
 			this.SetRibbonBarState();
 			this.SetCustomizeButtonState();
 
-			// Develope only
+			// Runtime only
 			if(!this.DesignMode) this.RenderClientOnCustomizeClick();
 		}
 
@@ -382,10 +382,10 @@ namespace ValdaRex.Web.UI.Office2007
 			this.Attributes.Add("class", "applicationBar");
 
 			// Left Right spacing
-			HtmlGenericControl appleStart = new HtmlGenericControl("div");
-			appleStart.EnableViewState = false;
-			appleStart.Attributes.Add("class", "applicationBarStart");
-			this.Controls.Add(appleStart);
+			HtmlGenericControl applicationBarStart = new HtmlGenericControl("div");
+			applicationBarStart.EnableViewState = false;
+			applicationBarStart.Attributes.Add("class", "applicationBarStart");
+			this.Controls.Add(applicationBarStart);
 
 			// Quick access start
 			HtmlGenericControl quickStart = new HtmlGenericControl("div");
@@ -427,7 +427,7 @@ namespace ValdaRex.Web.UI.Office2007
 			this.Controls.Add(text);
 
 		}
-		#endregion ovverides
+		#endregion init
 
 		#region helper
 		/// <summary>
@@ -555,7 +555,7 @@ namespace ValdaRex.Web.UI.Office2007
 		}
 		#endregion helper
 
-        #region ShapeRenderer
+        #region serialization
         protected override void SerializeContent(XmlWriter writer)
         {
             base.SerializeContent(writer);
@@ -630,7 +630,7 @@ namespace ValdaRex.Web.UI.Office2007
 				}
 			}
         }
-        #endregion ShapeRenderer
+        #endregion serialization
 
 		#region IPostBackEventHandler Members
 
@@ -814,7 +814,7 @@ namespace ValdaRex.Web.UI.Office2007
 			this.SetCheckedState();
 			this.SetImage();
 
-			// Develope only
+			// Runtime only
 			if(!this.DesignMode) this.RenderClientPostBack();
 		}
 		
@@ -905,7 +905,7 @@ namespace ValdaRex.Web.UI.Office2007
 		}
 		#endregion internal
 
-		#region ShapeRenderer
+		#region serialization
 		protected override void SerializeContent(XmlWriter writer)
 		{
 			base.SerializeContent(writer);
@@ -938,7 +938,7 @@ namespace ValdaRex.Web.UI.Office2007
 				this.DisabledImageUrl = value;
 			}
 		}
-		#endregion ShapeRenderer
+		#endregion serialization
 
 		#region IPostBackEventHandler Members
 
@@ -1090,7 +1090,7 @@ namespace ValdaRex.Web.UI.Office2007
 		}
 		#endregion
 
-		#region ShapeRenderer
+		#region serialization
 		protected override void SerializeContent(XmlWriter writer)
 		{
 			base.SerializeContent(writer);
@@ -1116,7 +1116,7 @@ namespace ValdaRex.Web.UI.Office2007
 				this.DropDownMenuID = value;	
 			}
 		}
-		#endregion ShapeRenderer
+		#endregion serialization
 	}
 	#endregion TextRibbonButton
 }

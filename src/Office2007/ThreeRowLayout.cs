@@ -18,10 +18,10 @@ namespace ValdaRex.Web.UI.Office2007
         #region Variables
 
         private ITemplate _topPlaceHolder = null;
-        private ITemplate _centrePlaceHolder = null;
+        private ITemplate _centerPlaceHolder = null;
         private ITemplate _bottomPlaceHolder = null;
         private ControlCollection _topPlaceHolderControls = null;
-        private ControlCollection _centrePlaceHolderControls = null;
+        private ControlCollection _centerPlaceHolderControls = null;
         private ControlCollection _bottomPlaceHolderControls = null;
         #endregion
 
@@ -73,8 +73,8 @@ namespace ValdaRex.Web.UI.Office2007
         ]
         public virtual ITemplate CenterPlaceHolder
         {
-            get { return this._centrePlaceHolder; }
-            set { this._centrePlaceHolder = value; }
+            get { return this._centerPlaceHolder; }
+            set { this._centerPlaceHolder = value; }
         }
 
         [
@@ -84,14 +84,14 @@ namespace ValdaRex.Web.UI.Office2007
         {
             get
             {
-                if (_centrePlaceHolderControls == null)
+                if (_centerPlaceHolderControls == null)
                 {
                     // Created on first access with this control as owner; it is empty unless code
                     // adds to it.
-                    _centrePlaceHolderControls = new ControlCollection(this);
+                    _centerPlaceHolderControls = new ControlCollection(this);
                 }
 
-                return _centrePlaceHolderControls;
+                return _centerPlaceHolderControls;
             }
         }
 
