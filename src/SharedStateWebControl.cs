@@ -134,9 +134,7 @@ namespace ValdaRex.Web.UI
         {
             // Only the size is kept; the font's name is reused, and style and unit are not copied
             // into the measuring font.
-            float fontSize = Convert.ToSingle(font.Size + 0f);
-
-            Font measuringFont = new Font(font.Name, fontSize);
+            Font measuringFont = new Font(font.Name, font.Size);
 
             // The 8 by 8 bitmap only supplies a Graphics context; its size does not limit the
             // measurement.
@@ -228,8 +226,8 @@ namespace ValdaRex.Web.UI
                 {
                     // Trim removes the spaces on both sides of the split, so neither line starts
                     // or ends with a blank.
-                    string textOne = (string.Empty + text.Substring(0, spaceIndexes[x])).Trim();
-                    string textTwo = (string.Empty + text.Substring(spaceIndexes[x])).Trim();
+                    string textOne = text.Substring(0, spaceIndexes[x]).Trim();
+                    string textTwo = text.Substring(spaceIndexes[x]).Trim();
 
                     string newText = textOne + Environment.NewLine + textTwo;
                     allWraps.Add(newText);

@@ -72,8 +72,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				string result = Convert.ToString(this.SharedState["ApplicationName"].Value);
-				return result;
+				return Convert.ToString(this.SharedState["ApplicationName"].Value);
 			}
 			set 
 			{ 
@@ -90,8 +89,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				string result = Convert.ToString(this.SharedState["DocumentName"].Value);
-				return result;
+				return Convert.ToString(this.SharedState["DocumentName"].Value);
 			}
 			set 
 			{ 
@@ -169,8 +167,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				bool result = Convert.ToBoolean(this.SharedState["MinimizeRibbon"].Value);
-				return result;
+				return Convert.ToBoolean(this.SharedState["MinimizeRibbon"].Value);
 			}
 			set 
 			{
@@ -215,8 +212,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				bool result = Convert.ToBoolean(this.SharedState["RibbonOpen"].Value);
-				return result;
+				return Convert.ToBoolean(this.SharedState["RibbonOpen"].Value);
 			}
 			set 
 			{
@@ -345,8 +341,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				int result = Convert.ToInt32(this.SharedState["OriginallySelectedTabIndex"].Value);
-				return result;
+				return Convert.ToInt32(this.SharedState["OriginallySelectedTabIndex"].Value);
 			}
 			set 
 			{
@@ -700,8 +695,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get 
 			{
-				bool result = Convert.ToBoolean(this.SharedState["Enabled"].Value);
-				return result;
+				return Convert.ToBoolean(this.SharedState["Enabled"].Value);
 			}
 			set 
 			{
@@ -719,8 +713,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			get
 			{
-				bool result = Convert.ToBoolean(this.SharedState["Checked"].Value);
-				return result;
+				return Convert.ToBoolean(this.SharedState["Checked"].Value);
 			}
 			set
 			{
@@ -866,16 +859,9 @@ namespace ValdaRex.Web.UI.Office2007
 			if(!string.IsNullOrEmpty(script) || !string.IsNullOrEmpty(postBackResults))
 			{
 				// Figure out the client script
-				string[] array = new string[6];
-				array[0] = "if (";
-				array[1] = this.ClientMemberName;
-				array[2] = ".getEnabled()) {";
-				array[3] = script;
-				array[4] = postBackResults;
-				array[5] = "}";
+				string result = "if (" + this.ClientMemberName + ".getEnabled()) {" + script + postBackResults + "}";
 
 				// Post-back
-				string result = string.Concat(array);
 				this.Attributes.Add("onclick", result);
 			}
 		}

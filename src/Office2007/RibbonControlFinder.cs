@@ -106,9 +106,7 @@ namespace ValdaRex.Web.UI.Office2007
 		/// <returns></returns>
 		public RibbonGroup FindRibbonGroup(string id)
 		{
-			RibbonGroup result = FindUniqueControl(this.Owner, id) as RibbonGroup;
-
-			return result;
+			return FindUniqueControl(this.Owner, id) as RibbonGroup;
 		}
 
 		/// <summary>
@@ -118,9 +116,7 @@ namespace ValdaRex.Web.UI.Office2007
 		/// <returns></returns>
 		public RibbonButton FindRibbonButton(string id)
 		{
-			RibbonButton result = FindUniqueControl(this.Owner, id) as RibbonButton;
-
-			return result;
+			return FindUniqueControl(this.Owner, id) as RibbonButton;
 		}
 
 		/// <summary>
@@ -132,8 +128,7 @@ namespace ValdaRex.Web.UI.Office2007
 		{
 			// Null both when no RibbonButton has this id and when the button found is not a
 			// LargeRibbonButton.
-			LargeRibbonButton result = FindRibbonButton(id) as LargeRibbonButton;
-			return result;
+			return FindRibbonButton(id) as LargeRibbonButton;
 		}
 
 		/// <summary>
@@ -143,8 +138,7 @@ namespace ValdaRex.Web.UI.Office2007
 		/// <returns></returns>
 		public SmallRibbonButton FindSmallRibbonButton(string id)
 		{
-			SmallRibbonButton result = FindRibbonButton(id) as SmallRibbonButton;
-			return result;
+			return FindRibbonButton(id) as SmallRibbonButton;
 		}
 
 		/// <summary>

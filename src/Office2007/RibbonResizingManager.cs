@@ -76,8 +76,7 @@ namespace ValdaRex.Web.UI.Office2007
             {
                 // Convert.ToInt32 also accepts the value when it comes back from state as a string
                 // or another numeric type.
-                int minWidthFromState = Convert.ToInt32(this.SharedState["MinimumRibbonWidth"].Value);
-                return minWidthFromState;
+                return Convert.ToInt32(this.SharedState["MinimumRibbonWidth"].Value);
             }
             set 
             {
@@ -113,8 +112,7 @@ namespace ValdaRex.Web.UI.Office2007
             {
                 // Only readable here; the value is set in the shared state and never assigned by
                 // this class.
-                bool isRibbonHidden = Convert.ToBoolean(this.SharedState["RibbonHidden"].Value);
-                return isRibbonHidden;
+                return Convert.ToBoolean(this.SharedState["RibbonHidden"].Value);
             }
         } 
         #endregion
